@@ -7,9 +7,9 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace qf1MPdB8SFNlyrME8N1
+namespace Licensing
 {
-    partial class DjoBtUB3aRmwaBYjrFQ : LicenseProvider
+    internal partial class ActivationLicenseProvider : LicenseProvider
     {
         internal static string fVr2f4aM4C(bool includeComponent1, bool includeComponent2, bool includeComponent3, bool includeComponent4, bool includeComponent5, bool includeComponent6, bool checkStoredValue)
         {
@@ -33,80 +33,80 @@ namespace qf1MPdB8SFNlyrME8N1
                     // Only bytes 3 and 11 of the hash are used per included component, while the
                     // filler branches read up to index 15, so the hash must be at least 16 bytes
                     // long.
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(jme2pNBBUK()));
-                    result = hash[3].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[11].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(jme2pNBBUK()));
+                    result = hash[3].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[11].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
                 else
-                    result = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26468);
+                    result = ResourceStrings.FeatureSwitches.jkSsom7i9x(26468);
                     
                 if (includeComponent1)
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(qCI2UCXABL()));
-                    result += hash[3].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[11].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(qCI2UCXABL()));
+                    result += hash[3].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[11].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
                 else
                 {
                     // When a component is excluded, its filler bytes are hashed from the result
                     // built so far. Every filler therefore depends on all earlier groups, and
                     // reordering the blocks changes every later group.
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
-                    result += hash[6].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[7].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
+                    result += hash[6].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[7].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
 
                 if (includeComponent2)
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(yt12iVaDyM()));
-                    result += hash[3].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[11].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(yt12iVaDyM()));
+                    result += hash[3].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[11].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
                 else
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
-                    result += hash[15].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[7].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
+                    result += hash[15].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[7].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
 
                 if (includeComponent3)
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(LnS23fVPPp()));
-                    result += hash[3].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[11].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(LnS23fVPPp()));
+                    result += hash[3].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[11].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
                 else
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
-                    result += hash[2].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[14].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
+                    result += hash[2].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[14].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
 
                 if (includeComponent4)
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(OtR2oR51qF()));
-                    result += hash[3].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[11].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(OtR2oR51qF()));
+                    result += hash[3].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[11].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
                 else
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
-                    result += hash[1].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[9].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460)) + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800);
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
+                    result += hash[1].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[9].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460)) + ResourceStrings.FeatureSwitches.jkSsom7i9x(24800);
                 }
 
                 // The last group gets no trailing separator, unlike all the groups before it.
                 if (includeComponent6)
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(qLG24Iqltc()));
-                    result += hash[3].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[11].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(qLG24Iqltc()));
+                    result += hash[3].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[11].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
                 }
                 else
                 {
-                    byte[] hash = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
-                    result += hash[6].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
-                    result += hash[8].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
+                    byte[] hash = ResourceStrings.FeatureSwitches.q6Vs4OCreF(Encoding.Unicode.GetBytes(result));
+                    result += hash[6].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
+                    result += hash[8].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
                 }
 
                 return result;
@@ -119,7 +119,7 @@ namespace qf1MPdB8SFNlyrME8N1
             byte[] key = Encoding.ASCII.GetBytes("KEY_PLACEHOLDER_32_BYTES________");
             byte[] iv = Encoding.ASCII.GetBytes("IV_PLACEHOLDER__");
 
-            SymmetricAlgorithm algorithm = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.yVmspwU2uW();
+            SymmetricAlgorithm algorithm = ResourceStrings.FeatureSwitches.yVmspwU2uW();
             algorithm.Mode = CipherMode.CBC;
 
             ICryptoTransform encryptor = algorithm.CreateEncryptor(key, iv);
@@ -148,7 +148,7 @@ namespace qf1MPdB8SFNlyrME8N1
                 rxP29rDf6W();
             }
 
-            string key = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26490);
+            string key = ResourceStrings.FeatureSwitches.jkSsom7i9x(26490);
 
             // The prefix is applied only on refresh and only when it is non-empty; otherwise the
             // base text alone is encrypted.
@@ -163,16 +163,16 @@ namespace qf1MPdB8SFNlyrME8N1
             // characters are ASCII, so every odd-indexed byte is zero and only eight characters
             // vary. The ciphertext is at least one block, so there are always enough bytes.
             for (int i = 0; i < 16; i++)
-                key += bytes[i].ToString(JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26460));
+                key += bytes[i].ToString(ResourceStrings.FeatureSwitches.jkSsom7i9x(26460));
 
-            key = JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26574) + key + JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(26580);
+            key = ResourceStrings.FeatureSwitches.jkSsom7i9x(26574) + key + ResourceStrings.FeatureSwitches.jkSsom7i9x(26580);
             // Each Insert index counts the separators already inserted, so the four positions are
             // spaced 5 apart to give 4-character groups after the 9-character lead. Changing the
             // prefix length or the order of these lines moves every group.
-            key = key.Insert(9, JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800));
-            key = key.Insert(14, JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800));
-            key = key.Insert(19, JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800));
-            key = key.Insert(24, JfnWk7BMKTCoyKYsyWM.BdH7eiBF138wnDp5ZIH.jkSsom7i9x(24800));
+            key = key.Insert(9, ResourceStrings.FeatureSwitches.jkSsom7i9x(24800));
+            key = key.Insert(14, ResourceStrings.FeatureSwitches.jkSsom7i9x(24800));
+            key = key.Insert(19, ResourceStrings.FeatureSwitches.jkSsom7i9x(24800));
+            key = key.Insert(24, ResourceStrings.FeatureSwitches.jkSsom7i9x(24800));
 
             // The formatted value is cached only on refresh; other calls return it without storing
             // it.
