@@ -1,12 +1,7 @@
 #pragma warning disable 1591
 
 namespace CryptoTracker {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute ("Xamarin.Android.Build.Tasks", "12.3.99.0")]
 	public partial class Resource {
-		static Resource ()
-		{
-			global::Android.Runtime.ResourceIdManager.UpdateIdValues ();
-		}
 	}
 }
 #pragma warning restore 1591
