@@ -54,7 +54,7 @@ namespace Licensing {
 		}
 
 		[GeneratedCode("wsdl", "2.0.50727.42")]
-		internal delegate void ProcessingCompletedHandler(object sender, pn80VOB4tc8bSsaDiIS e);
+		internal delegate void ProcessingCompletedHandler(object sender, ProcessingCompletedEventArgs e);
 
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct ShortName {
@@ -100,7 +100,7 @@ namespace Ciphers {
 	internal class CipherFacade {
 		public static byte[] EncryptBytes(string key, byte[] data) {
 			Licensing.ActivationLicenseProvider.PayloadCipher cipher = new Licensing.ActivationLicenseProvider.PayloadCipher(key);
-			return cipher.klgM2SGjYy(data);
+			return cipher.Encrypt(data);
 		}
 
 		public CipherFacade() {

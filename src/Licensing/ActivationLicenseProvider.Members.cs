@@ -243,7 +243,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
 			iv = ResourceStrings.FeatureSwitches.q6Vs4OCreF(this.key);
 		}
 
-		internal byte[] klgM2SGjYy(byte[] data)
+		internal byte[] Encrypt(byte[] data)
 		{
 			SymmetricAlgorithm cipher = ResourceStrings.FeatureSwitches.yVmspwU2uW();
 			cipher.Mode = CipherMode.CBC;
@@ -254,7 +254,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
 	/// <summary>
 	/// Event data of ProcessingCompletedHandler; it carries no member.
 	/// </summary>
-	internal class pn80VOB4tc8bSsaDiIS : EventArgs
+	internal class ProcessingCompletedEventArgs : EventArgs
 	{
 	}
 }
